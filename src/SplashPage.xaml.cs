@@ -55,8 +55,8 @@ namespace DormeNia.Views
             base.OnAppearing();
             // Each await runs one second, so the pulse takes two seconds before the page is
             // replaced.
-            await splashImage.ScaleTo(.85, duration: 1000);
-            await splashImage.ScaleTo(1, duration: 1000);
+            await splashImage.ScaleTo(.85, length: 1000);
+            await splashImage.ScaleTo(1, length: 1000);
             // Replacing MainPage drops this page entirely, so back navigation cannot return to it.
             Application.Current.MainPage = new NavigationPage(new LoginPage())
             {

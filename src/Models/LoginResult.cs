@@ -1,0 +1,8 @@
+namespace DormeNia.Models
+{
+    public class LoginResult
+    {
+        public string Token { get; set; }
+        public User User { get; set; }
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using System.Threading;
+using DormeNia.Platform;
+using Xamarin.Forms;
+using Xunit;
+
+// The app's state is static (Application.Current, settings, standard input): one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DormeNia.Tests
+{
+    /// <summary>
+    /// Starts the App on the phone stand-in as example/ does, with a settings folder of its own,
+    /// and answers the phone's dialogs and camera through standard input.
+    /// </summary>
+    static class AppRun
+    {
+        public static StringWriter Output { get; private set; }
+
+        /// <summary>A new start of the app; the settings stay unless <paramref name="freshSettings"/>.</summary>
+        public static void Start(bool freshSettings = true)
+        {
+            if (freshSettings)
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("dormenia-settings").FullName);
+            Output = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(Output));
+            Answer();
+            Phone.Init();
+            Phone.LoadApplication(new App());
+        }
+
+        /// <summary>What the user will type into the next dialogs, one line each.</summary>
+        public static void Answer(params string[] lines) =>
+            Console.SetIn(TextReader.Synchronized(new StringReader(string.Join("\n", lines) + "\n")));
+
+        public static T WaitFor<T>(Func<T> probe) where T : class
+        {
+            for (var deadline = DateTime.Now.AddSeconds(15); DateTime.Now < deadline; Thread.Sleep(20))
+            {
+                if (probe() is T found)
+                    return found;
+            }
+            throw new TimeoutException("The app did not get there; it printed:\n" + Output);
+        }
+
+        public static void WaitUntil(Func<bool> condition) => WaitFor(() => condition() ? "" : null);
+
+        /// <summary>Waits for a page of type T on the screen.</summary>
+        public static T Showing<T>() where T : Page => WaitFor(() => Phone.CurrentPage as T);
+    }
+}
