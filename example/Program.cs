@@ -43,13 +43,17 @@ while ((line = ReadCommand()) != null)
             break;
         case "show":
             foreach (var element in visible)
-                Console.WriteLine(element switch
+            {
+                var text = element switch
                 {
-                    Entry entry => $"  [entry] {entry.Text}",
-                    Button button => $"  [{button.Text}]" + (button.IsEnabled ? "" : " (disabled)"),
-                    Label label => "  " + label.Text,
+                    Entry entry => $"[entry] {entry.Text}",
+                    Button button => $"[{button.Text}]" + (button.IsEnabled ? "" : " (disabled)"),
+                    Label label => label.Text,
                     _ => null,
-                } ?? "");
+                };
+                if (!string.IsNullOrEmpty(text))
+                    Console.WriteLine("  " + text);
+            }
             break;
         default:
             Console.WriteLine($"? {line}");

@@ -86,10 +86,11 @@ namespace DormeNia.Platform
             Appear(page);
         }
 
-        /// <summary>Prints the page that comes on the screen, then tells it that it appears.</summary>
+        /// <summary>Puts the page on the screen (so its dialogs show), prints it, and tells it that it appears.</summary>
         static void Appear(Page page)
         {
             var shown = page is NavigationPage navigation ? navigation.CurrentPage : page;
+            page.IsPlatformEnabled = shown.IsPlatformEnabled = true;
             Console.WriteLine($"[page] {(string.IsNullOrEmpty(shown.Title) ? shown.GetType().Name : shown.Title)}");
             page.SendAppearing();
         }
