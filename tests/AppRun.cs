@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Threading;
+using DormeNia.Models;
 using DormeNia.Platform;
+using DormeNia.ViewModels;
+using DormeNia.Views;
 using Xamarin.Forms;
 using Xunit;
 
@@ -16,6 +19,8 @@ namespace DormeNia.Tests
     /// </summary>
     static class AppRun
     {
+        static Page appeared;
+
         public static StringWriter Output { get; private set; }
 
         /// <summary>A new start of the app; the settings stay unless <paramref name="freshSettings"/>.</summary>
@@ -27,7 +32,21 @@ namespace DormeNia.Tests
             Console.SetOut(TextWriter.Synchronized(Output));
             Answer();
             Phone.Init();
-            Phone.LoadApplication(new App());
+            var app = new App();
+            app.PageAppearing += (sender, page) => appeared = page is NavigationPage navigation ? navigation.CurrentPage : page;
+            Phone.LoadApplication(app);
+        }
+
+        /// <summary>A start with the server's address saved, then a sign-in on the login page.</summary>
+        public static MainPage SignIn(string username = "jan", string password = "garage1")
+        {
+            Start();
+            Settings.ServerAddress = ServerRun.Address;
+            var login = (LoginViewModel)Showing<LoginPage>().BindingContext;
+            login.Username = username;
+            login.Password = password;
+            login.AuthenticateCommand.Execute(null);
+            return Showing<MainPage>();
         }
 
         /// <summary>What the user will type into the next dialogs, one line each.</summary>
@@ -46,7 +65,7 @@ namespace DormeNia.Tests
 
         public static void WaitUntil(Func<bool> condition) => WaitFor(() => condition() ? "" : null);
 
-        /// <summary>Waits for a page of type T on the screen.</summary>
-        public static T Showing<T>() where T : Page => WaitFor(() => Phone.CurrentPage as T);
+        /// <summary>Waits for a page of type T on the screen, once it has appeared.</summary>
+        public static T Showing<T>() where T : Page => WaitFor(() => appeared == Phone.CurrentPage ? appeared as T : null);
     }
 }

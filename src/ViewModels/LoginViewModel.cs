@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using System.Windows.Input;
 using DormeNia.Models;
 using DormeNia.Services;
 using DormeNia.Views;
@@ -21,7 +20,7 @@ namespace DormeNia.ViewModels
 
         public LoginViewModel(INavigation navigation) : base(navigation)
         {
-            AuthenticateCommand = new Command(async () => await Authenticate());
+            AuthenticateCommand = new Command(async () => await Authenticate(), () => IsLoginEnabled);
         }
 
         public string Username { get => username; set => SetProperty(ref username, value); }
@@ -36,13 +35,16 @@ namespace DormeNia.ViewModels
 
         public bool ErrorOccurred => !string.IsNullOrEmpty(Error);
 
-        public ICommand AuthenticateCommand { get; }
+        public Command AuthenticateCommand { get; }
 
         protected override void OnPropertyChanged(string name = null)
         {
             base.OnPropertyChanged(name);
             if (name == nameof(Username) || name == nameof(Password) || name == nameof(IsLoading))
+            {
                 base.OnPropertyChanged(nameof(IsLoginEnabled));
+                AuthenticateCommand?.ChangeCanExecute();
+            }
             if (name == nameof(Error))
                 base.OnPropertyChanged(nameof(ErrorOccurred));
         }
