@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using DevExpress.XamarinForms.DataGrid;
 using System.Threading;
 using DormeNia.Models;
 using DormeNia.Platform;
@@ -64,6 +67,46 @@ namespace DormeNia.Tests
         }
 
         public static void WaitUntil(Func<bool> condition) => WaitFor(() => condition() ? "" : null);
+
+        /// <summary>A finger on the menu's tile with that caption, in that section.</summary>
+        public static void TapTile(MainPage menu, string section, string caption)
+        {
+            var grid = Phone.Descendants(menu).OfType<Grid>().First(g => g.Children.OfType<Label>().Any(l => l.Text == section));
+            Phone.Tap(grid.Children.OfType<StackLayout>().First(tile => tile.Children.OfType<Label>().Any(l => l.Text == caption)));
+        }
+
+        /// <summary>The grid's rows, each the texts of its cells, once the overview has loaded.</summary>
+        public static List<string[]> Rows(Page overview)
+        {
+            WaitUntil(() => !((BaseViewModel)overview.BindingContext).IsLoading);
+            var grid = Phone.Descendants(overview).OfType<DataGridView>().Single();
+            return ((StackLayout)grid.Content).Children.Select(row => ((StackLayout)row).Children.Select(cell => ((Label)cell).Text).ToArray()).ToList();
+        }
+
+        /// <summary>A finger on the grid's row that shows that text.</summary>
+        public static void TapRow(Page overview, string text)
+        {
+            var grid = Phone.Descendants(overview).OfType<DataGridView>().Single();
+            Phone.Tap(((StackLayout)grid.Content).Children.First(row => ((StackLayout)row).Children.Any(cell => ((Label)cell).Text == text)));
+        }
+
+        /// <summary>Adds the photos at those paths through the camera (an empty one cancels), then uploads them.</summary>
+        public static void AddPhotosAndUpload<T>(PhotoViewModel<T> detail, params string[] photos)
+        {
+            Answer(photos);
+            foreach (var photo in photos)
+                detail.AddPhotoCommand.Execute(null);
+            detail.SaveCommand.Execute(null);
+            Showing<Success>();
+        }
+
+        /// <summary>A picture file with that content.</summary>
+        public static string Picture(string content)
+        {
+            var path = Path.Combine(Directory.CreateTempSubdirectory("dormenia-picture").FullName, "foto.jpg");
+            File.WriteAllText(path, content);
+            return path;
+        }
 
         /// <summary>Waits for a page of type T on the screen, once it has appeared.</summary>
         public static T Showing<T>() where T : Page => WaitFor(() => appeared == Phone.CurrentPage ? appeared as T : null);
