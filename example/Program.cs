@@ -77,7 +77,6 @@ static string ReadCommand()
 static void Tap(Page page, System.Collections.Generic.List<Element> visible, string text)
 {
     var parts = text.Split('/', 2);
-    var section = parts.Length == 2 ? parts[0] : null;
     var caption = parts[parts.Length - 1];
     var item = page.ToolbarItems.FirstOrDefault(t => t.Text == caption);
     if (item != null)
@@ -85,13 +84,11 @@ static void Tap(Page page, System.Collections.Generic.List<Element> visible, str
         ((IMenuItemController)item).Activate();
         return;
     }
+    // With a section, only what stands beside the label that shows the section's title.
+    if (parts.Length == 2)
+        visible = visible.Where(e => (e as Label)?.Text == parts[0]).Take(1).SelectMany(l => Phone.Descendants(l.Parent)).ToList();
     foreach (var element in visible.Where(e => (e as Label)?.Text == caption || (e as Button)?.Text == caption))
     {
-        var ancestors = Enumerable.Empty<Element>().Append(element);
-        for (var parent = element.Parent; parent != null && parent != page; parent = parent.Parent)
-            ancestors = ancestors.Append(parent);
-        if (section != null && !ancestors.Any(a => Phone.Descendants(a).OfType<Label>().Any(l => l.Text == section)))
-            continue;
         if (element is Button button)
         {
             if (button.IsEnabled)
@@ -100,11 +97,13 @@ static void Tap(Page page, System.Collections.Generic.List<Element> visible, str
                 Console.WriteLine($"[{caption}] is disabled");
             return;
         }
-        var target = ancestors.OfType<View>().FirstOrDefault(v => v.GestureRecognizers.Count > 0);
-        if (target != null)
+        for (var parent = element; parent != null && parent != page; parent = parent.Parent)
         {
-            Phone.Tap(target);
-            return;
+            if (parent is View view && view.GestureRecognizers.Count > 0)
+            {
+                Phone.Tap(view);
+                return;
+            }
         }
     }
     Console.WriteLine($"? nothing to tap: {text}");
