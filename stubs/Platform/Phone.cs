@@ -15,7 +15,7 @@ namespace DormeNia.Platform
         static bool initialized;
 
         /// <summary>The number of dialogs waiting for their answer.</summary>
-        public static int OpenDialogs;
+        public static int OpenDialogs { get; private set; }
 
         public static void Init()
         {
