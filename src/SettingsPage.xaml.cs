@@ -1,20 +1,24 @@
+using DormeNia.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
 namespace DormeNia.Views {
     
     
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class SettingsPage : global::Xamarin.Forms.ContentPage {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SettingsPage : ContentPage {
         
-        private global::DormeNia.ViewModels.SettingsViewModel vm;
+        private SettingsViewModel vm;
         
-        private global::Xamarin.Forms.INavigation nav;
+        private INavigation nav;
         
         public SettingsPage() {
         }
         
-        public SettingsPage(global::Xamarin.Forms.INavigation nav) {
-            this.InitializeComponent();
-            this.BindingContext = new DormeNia.ViewModels.SettingsViewModel(nav);
-            this.vm = this.BindingContext as global::DormeNia.ViewModels.SettingsViewModel;
+        public SettingsPage(INavigation nav) {
+            InitializeComponent();
+            BindingContext = new SettingsViewModel(nav);
+            vm = BindingContext as SettingsViewModel;
             this.nav = nav;
         }
     }
