@@ -44,7 +44,7 @@ namespace DormeNia.Views
 
         async void Settings_Activated(object sender, EventArgs e)
         {
-            await Navigation.PushAsync(new DormeNia.Views.SettingsPage(Navigation));
+            await Navigation.PushAsync(new SettingsPage(Navigation));
         }
     }
 }

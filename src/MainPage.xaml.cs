@@ -81,8 +81,6 @@ namespace DormeNia.Views
                 if(result)
                 {
 
-                    // Both the user and the token are cleared before the page swap so the login
-                    // page starts with no stored session.
                     TokenService.RemoveTokens();
 
                     // Replacing the root page instead of pushing discards the whole navigation stack, so

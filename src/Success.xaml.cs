@@ -7,7 +7,7 @@ namespace DormeNia.Views
     public partial class Success : ContentPage
     {
         /// <summary>
-        /// Stored but not used in the code shown.
+        /// Stored but not used.
         /// </summary>
         private INavigation _navigation;
         public Success(INavigation navigation)
